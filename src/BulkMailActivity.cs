@@ -48,7 +48,7 @@ namespace ActivityLibrary2
 
         private bool Send(MailMessage message)
         {
-            smtp.Send(message);
+            lock (smtp) smtp.Send(message);
             // True is returned only when Send completes without throwing.
             return true;
         }
