@@ -25,7 +25,7 @@ namespace ActivityLibrary2
             {
                 Body = this.MailBody.Get(context),
                 Subject = this.MailSubject.Get(context),
-                From = new System.Net.Mail.MailAddress("admin@workflow.example")
+                From = new MailAddress("admin@workflow.example")
                 
             };
             // Addresses are joined with commas because the To collection parses one
