@@ -31,7 +31,7 @@ namespace ActivityLibrary2
             // Addresses are joined with commas because the To collection parses one
             // comma-separated string into several recipients.
             message.To.Add(string.Join(",",this.MailList.Get(context)));
-            Func<MailMessage, bool> asyncWork = new Func<MailMessage, bool>(this.Send);
+            Func<MailMessage, bool> asyncWork = this.Send;
             // The delegate is kept in UserState because EndInvoke must be called on the same
             // instance that began the call.
             context.UserState = asyncWork;
